@@ -52,10 +52,10 @@ namespace UnityEngine
 		// does for Awake, Start, Update and a button's click; components without it are passed over.
 		public void SendMessage(string methodName, object value = null)
 		{
-			foreach (Component component in components)
+			foreach(Component component in components)
 			{
 				MethodInfo method = component.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				if (method != null)
+				if(method != null)
 				{
 					method.Invoke(component, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Length == 0 ? null : new[] { value }, null);
 				}
@@ -111,12 +111,12 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (values == null)
+				if(values == null)
 				{
 					values = new Dictionary<string, int>();
-					if (File.Exists(FileName))
+					if(File.Exists(FileName))
 					{
-						foreach (string line in File.ReadAllLines(FileName).Where(line => line.Contains('=')))
+						foreach(string line in File.ReadAllLines(FileName).Where(line => line.Contains('=')))
 						{
 							string[] pair = line.Split('=', 2);
 							values[pair[0].Trim()] = int.Parse(pair[1]);
