@@ -165,7 +165,6 @@ public class shop : MonoBehaviour
 		Active_Btns[0].SetActive(true);
 		OtherObjects[0].SetActive(true);
 
-		MainMenu.Instance.Btn_Sound();
 		Btn_Sound();
 		AnalyticsManager.Instance.LogEvents("Shop","Coins","Viewing");
 	}
@@ -249,7 +248,6 @@ public class shop : MonoBehaviour
 		Warning_PopUp.SetActive(false);
 		AlreadyEquip_PopUp.SetActive(false);
 		Coins_Btn();
-		Btn_Sound();
 	}
 	
 	///Weapons
