@@ -25,7 +25,7 @@ public class shop : MonoBehaviour
 	public GameObject Watch_VideoBtn;
 	public GameObject WatchVideo_PopUp;
 
-	int num,count;
+	int WeaponNo,count;
 	public GameObject[] Weapons;
 	public GameObject[] Weapon_Equpped;
 	public GameObject[] Equip_Weapon;
@@ -53,7 +53,7 @@ public class shop : MonoBehaviour
 	int WeaponsBulletsPrice;
 
 	/// <summary>
-	/// The four key arrays and Prices follow the same slot order as num: pistol, M4A1, AK47, AK5C,
+	/// The four key arrays and Prices follow the same slot order as WeaponNo: pistol, M4A1, AK47, AK5C,
 	/// M60E4.
 	/// </summary>
 	string[]W_D_Upgrade = new string[5] {"P_D","M4A1_D","AK47_D","AK5C_D","M60E4_D"};
@@ -254,13 +254,13 @@ public class shop : MonoBehaviour
 	
 	public void Left_Btn()
 	{   
-		// num is the index of the weapon on show, kept in 0..4 by this check and the one in
+		// WeaponNo is the index of the weapon on show, kept in 0..4 by this check and the one in
 		// Right_Btn. It indexes Weapons, the upgrade key arrays and the price tables.
-		if(num>0)
+		if(WeaponNo>0)
 		{
 			CloseOther_Weapons();
-			num--;
-			Weapons[num].SetActive(true);
+			WeaponNo--;
+			Weapons[WeaponNo].SetActive(true);
 			
 			// The order matters. Show the new weapon, refresh its owned state, clear the old level
 			// bars, then load this weapon's prices before Weapons_Upgrade_Status reads them to
@@ -277,11 +277,11 @@ public class shop : MonoBehaviour
 
 	public void Right_Btn()
 	{   
-		if(num<4)
+		if(WeaponNo<4)
 		{
 			CloseOther_Weapons();
-			num++;
-			Weapons[num].SetActive(true);
+			WeaponNo++;
+			Weapons[WeaponNo].SetActive(true);
 
 			Check_Weapon_Status();
 
@@ -307,13 +307,13 @@ public class shop : MonoBehaviour
 	/// </summary>
 	public void Check_Weapon_Status()
 	{
-		switch(num)
+		switch(WeaponNo)
 		{
 			case 0:
 				if(PlayerPrefs.GetInt("Pistol",0)==1)
 				{
-					Weapons[num].transform.FindChild("Buy").gameObject.SetActive(false);
-					Weapon_Equpped[num].SetActive(true);
+					Weapons[WeaponNo].transform.FindChild("Buy").gameObject.SetActive(false);
+					Weapon_Equpped[WeaponNo].SetActive(true);
 					
 					Active_Weapon_Upgrades_Btn();
 				}
@@ -327,7 +327,7 @@ public class shop : MonoBehaviour
 			case 1:
 				if(PlayerPrefs.GetInt("M4",0)==1)
 				{
-					Weapons[num].transform.FindChild("Buy").gameObject.SetActive(false);
+					Weapons[WeaponNo].transform.FindChild("Buy").gameObject.SetActive(false);
 					Close_OtherEquipped();	
 					Active_Weapon_Upgrades_Btn();
 				}
@@ -341,7 +341,7 @@ public class shop : MonoBehaviour
 			case 2:
 				if(PlayerPrefs.GetInt("AK",0)==1)
 				{
-					Weapons[num].transform.FindChild("Buy").gameObject.SetActive(false);
+					Weapons[WeaponNo].transform.FindChild("Buy").gameObject.SetActive(false);
 					Close_OtherEquipped();	
 					Active_Weapon_Upgrades_Btn();
 				}
@@ -355,7 +355,7 @@ public class shop : MonoBehaviour
 			case 3:
 				if(PlayerPrefs.GetInt("AKC",0)==1)
 				{
-					Weapons[num].transform.FindChild("Buy").gameObject.SetActive(false);
+					Weapons[WeaponNo].transform.FindChild("Buy").gameObject.SetActive(false);
 					Close_OtherEquipped();	
 					Active_Weapon_Upgrades_Btn();
 				}
@@ -369,7 +369,7 @@ public class shop : MonoBehaviour
 			case 4:
 				if(PlayerPrefs.GetInt("MG",0)==1)
 				{
-					Weapons[num].transform.FindChild("Buy").gameObject.SetActive(false);
+					Weapons[WeaponNo].transform.FindChild("Buy").gameObject.SetActive(false);
 					Close_OtherEquipped();	
 					Active_Weapon_Upgrades_Btn();
 				}
@@ -409,14 +409,14 @@ public class shop : MonoBehaviour
 
 	/// <summary>
 	/// Marks the first two weapons as owned, with slot 1 as the secondary. The equipped marker uses
-	/// the current num, which is still 0 when Start calls this.
+	/// the current WeaponNo, which is still 0 when Start calls this.
 	/// </summary>
 	public void AlreadyPurchased()
 	{
 		PlayerPrefs.SetInt("Pistol",1);
 		PlayerPrefs.SetInt("M4",1);
 		
-		Weapon_Equpped[num].SetActive(true);
+		Weapon_Equpped[WeaponNo].SetActive(true);
 		PlayerPrefs.SetInt("Secondary_Weapon",1);
 		PlayOff_Btn.SetActive(false);
 		
@@ -431,7 +431,7 @@ public class shop : MonoBehaviour
 	/// </summary>
 	public void Buy_Weapon()
 	{
-		switch(num)
+		switch(WeaponNo)
 		{
 			case 0:
 				if(PlayerPrefs.GetInt("TotalCoins",0)>=1500)
@@ -439,8 +439,8 @@ public class shop : MonoBehaviour
 					PlayerPrefs.SetInt("TotalCoins",PlayerPrefs.GetInt("TotalCoins",0)-1500);
                     PlayerPrefs.SetInt("Pistol",1);
 					
-					Weapons[num].transform.FindChild("Buy").gameObject.SetActive(false);
-					Weapon_Equpped[num].SetActive(true);
+					Weapons[WeaponNo].transform.FindChild("Buy").gameObject.SetActive(false);
+					Weapon_Equpped[WeaponNo].SetActive(true);
 					// Buying the pistol also reveals the arrows hidden in Start, letting the
 					// player browse the other weapons.
 					for(int i=0;i<=1;i++)
@@ -464,8 +464,8 @@ public class shop : MonoBehaviour
 					PlayerPrefs.SetInt("TotalCoins",PlayerPrefs.GetInt("TotalCoins",0)-4500);
                     PlayerPrefs.SetInt("M4",1);
 					
-					Weapons[num].transform.FindChild("Buy").gameObject.SetActive(false);
-					Equip_Weapon[num].SetActive(true);
+					Weapons[WeaponNo].transform.FindChild("Buy").gameObject.SetActive(false);
+					Equip_Weapon[WeaponNo].SetActive(true);
 					
 					Active_Weapon_Upgrades_Btn();
 					Weapons_Upgrade_Status();
@@ -483,8 +483,8 @@ public class shop : MonoBehaviour
 					PlayerPrefs.SetInt("TotalCoins",PlayerPrefs.GetInt("TotalCoins",0)-18000);
                     PlayerPrefs.SetInt("AK",1);
 					
-					Weapons[num].transform.FindChild("Buy").gameObject.SetActive(false);
-					Equip_Weapon[num].SetActive(true);
+					Weapons[WeaponNo].transform.FindChild("Buy").gameObject.SetActive(false);
+					Equip_Weapon[WeaponNo].SetActive(true);
 					
 					Active_Weapon_Upgrades_Btn();
 					Weapons_Upgrade_Status();
@@ -502,8 +502,8 @@ public class shop : MonoBehaviour
 					PlayerPrefs.SetInt("TotalCoins",PlayerPrefs.GetInt("TotalCoins",0)-29575);
                     PlayerPrefs.SetInt("AKC",1);
 					
-					Weapons[num].transform.FindChild("Buy").gameObject.SetActive(false);
-					Equip_Weapon[num].SetActive(true);
+					Weapons[WeaponNo].transform.FindChild("Buy").gameObject.SetActive(false);
+					Equip_Weapon[WeaponNo].SetActive(true);
 					
 					Active_Weapon_Upgrades_Btn();
 					Weapons_Upgrade_Status();
@@ -521,8 +521,8 @@ public class shop : MonoBehaviour
 					PlayerPrefs.SetInt("TotalCoins",PlayerPrefs.GetInt("TotalCoins",0)-66000);
                     PlayerPrefs.SetInt("MG",1);
 					
-					Weapons[num].transform.FindChild("Buy").gameObject.SetActive(false);
-					Equip_Weapon[num].SetActive(true);
+					Weapons[WeaponNo].transform.FindChild("Buy").gameObject.SetActive(false);
+					Equip_Weapon[WeaponNo].SetActive(true);
 
 					Active_Weapon_Upgrades_Btn();
 					Weapons_Upgrade_Status();
@@ -540,14 +540,14 @@ public class shop : MonoBehaviour
 
 	/// <summary>
 	/// Stores the chosen slot number (1 to 4) as Secondary_Weapon. Close_OtherEquipped compares
-	/// this number against num to decide which marker to show.
+	/// this number against WeaponNo to decide which marker to show.
 	/// </summary>
 	public void Equip_Secondary_Weapon()
 	{
-		switch(num)
+		switch(WeaponNo)
 		{
 			case 1: 
-				Weapon_Equpped[num].SetActive(true);
+				Weapon_Equpped[WeaponNo].SetActive(true);
 				PlayerPrefs.SetInt("Secondary_Weapon",1);
 				for(int i=0;i<=2;i++)
 				{
@@ -556,19 +556,19 @@ public class shop : MonoBehaviour
 			break;
 			
 			case 2: 
-				Weapon_Equpped[num].SetActive(true);
+				Weapon_Equpped[WeaponNo].SetActive(true);
 				PlayerPrefs.SetInt("Secondary_Weapon",2);
 				Active_Weapon_Upgrades_Btn();
 			break;
 			
 			case 3: 
-				Weapon_Equpped[num].SetActive(true);
+				Weapon_Equpped[WeaponNo].SetActive(true);
 				PlayerPrefs.SetInt("Secondary_Weapon",3);
 				Active_Weapon_Upgrades_Btn();
 			break;
 			
 			case 4: 
-				Weapon_Equpped[num].SetActive(true);
+				Weapon_Equpped[WeaponNo].SetActive(true);
 				PlayerPrefs.SetInt("Secondary_Weapon",4);
 				Active_Weapon_Upgrades_Btn();
 			break;
@@ -582,14 +582,14 @@ public class shop : MonoBehaviour
 	/// </summary>
 	public void Close_OtherEquipped()
 	{
-		if(PlayerPrefs.GetInt("Secondary_Weapon",0)==num)
+		if(PlayerPrefs.GetInt("Secondary_Weapon",0)==WeaponNo)
 		{
-			Weapon_Equpped[num].SetActive(true);
+			Weapon_Equpped[WeaponNo].SetActive(true);
 		}
 		else
 		{
-			Weapon_Equpped[num].SetActive(false);
-			Equip_Weapon[num].SetActive(true);
+			Weapon_Equpped[WeaponNo].SetActive(false);
+			Equip_Weapon[WeaponNo].SetActive(true);
 		}
 	}
 
@@ -600,63 +600,63 @@ public class shop : MonoBehaviour
 	/// </summary>
 	public void Assign_Upgrade_Prices()
 	{
-		switch(num)
+		switch(WeaponNo)
 		{
 			//Pistol
 			case 0:
-				WeaponsDamagePrice = P_U[PlayerPrefs.GetInt(W_D_Upgrade[num],0)];
-				WeaponsMagazinePrice = P_U[PlayerPrefs.GetInt(W_M_Upgrade[num],0)];
-				WeaponsReloadingPrice = P_U[PlayerPrefs.GetInt(W_R_Upgrade[num],0)];
-				WeaponsBulletsPrice = P_U[PlayerPrefs.GetInt(W_B_Upgrade[num],0)];
+				WeaponsDamagePrice = P_U[PlayerPrefs.GetInt(W_D_Upgrade[WeaponNo],0)];
+				WeaponsMagazinePrice = P_U[PlayerPrefs.GetInt(W_M_Upgrade[WeaponNo],0)];
+				WeaponsReloadingPrice = P_U[PlayerPrefs.GetInt(W_R_Upgrade[WeaponNo],0)];
+				WeaponsBulletsPrice = P_U[PlayerPrefs.GetInt(W_B_Upgrade[WeaponNo],0)];
 			break;
 		
 			//M4A1	
 			case 1:
-				WeaponsDamagePrice = S_M4U[PlayerPrefs.GetInt(W_D_Upgrade[num],0)];
-				WeaponsMagazinePrice = S_M4U[PlayerPrefs.GetInt(W_M_Upgrade[num],0)];
-				WeaponsReloadingPrice = S_M4U[PlayerPrefs.GetInt(W_R_Upgrade[num],0)];
-				WeaponsBulletsPrice = S_M4U[PlayerPrefs.GetInt(W_B_Upgrade[num],0)];
+				WeaponsDamagePrice = S_M4U[PlayerPrefs.GetInt(W_D_Upgrade[WeaponNo],0)];
+				WeaponsMagazinePrice = S_M4U[PlayerPrefs.GetInt(W_M_Upgrade[WeaponNo],0)];
+				WeaponsReloadingPrice = S_M4U[PlayerPrefs.GetInt(W_R_Upgrade[WeaponNo],0)];
+				WeaponsBulletsPrice = S_M4U[PlayerPrefs.GetInt(W_B_Upgrade[WeaponNo],0)];
 			break;
 			
 			//Ak47
 			case 2:
-				WeaponsDamagePrice = S_AKU[PlayerPrefs.GetInt(W_D_Upgrade[num],0)];
-				WeaponsMagazinePrice = S_AKU[PlayerPrefs.GetInt(W_M_Upgrade[num],0)];
-				WeaponsReloadingPrice = S_AKU[PlayerPrefs.GetInt(W_R_Upgrade[num],0)];
-				WeaponsBulletsPrice = S_AKU[PlayerPrefs.GetInt(W_B_Upgrade[num],0)];
+				WeaponsDamagePrice = S_AKU[PlayerPrefs.GetInt(W_D_Upgrade[WeaponNo],0)];
+				WeaponsMagazinePrice = S_AKU[PlayerPrefs.GetInt(W_M_Upgrade[WeaponNo],0)];
+				WeaponsReloadingPrice = S_AKU[PlayerPrefs.GetInt(W_R_Upgrade[WeaponNo],0)];
+				WeaponsBulletsPrice = S_AKU[PlayerPrefs.GetInt(W_B_Upgrade[WeaponNo],0)];
 			break;
 			
 			//Ak5c
 			case 3:
-				WeaponsDamagePrice = S_AKCU[PlayerPrefs.GetInt(W_D_Upgrade[num],0)];
-				WeaponsMagazinePrice = S_AKCU[PlayerPrefs.GetInt(W_M_Upgrade[num],0)];
-				WeaponsReloadingPrice = S_AKCU[PlayerPrefs.GetInt(W_R_Upgrade[num],0)];
-				WeaponsBulletsPrice = S_AKCU[PlayerPrefs.GetInt(W_B_Upgrade[num],0)];
+				WeaponsDamagePrice = S_AKCU[PlayerPrefs.GetInt(W_D_Upgrade[WeaponNo],0)];
+				WeaponsMagazinePrice = S_AKCU[PlayerPrefs.GetInt(W_M_Upgrade[WeaponNo],0)];
+				WeaponsReloadingPrice = S_AKCU[PlayerPrefs.GetInt(W_R_Upgrade[WeaponNo],0)];
+				WeaponsBulletsPrice = S_AKCU[PlayerPrefs.GetInt(W_B_Upgrade[WeaponNo],0)];
 			break;
 			
 			//M60E4
 			case 4:
-				WeaponsDamagePrice = S_M6U[PlayerPrefs.GetInt(W_D_Upgrade[num],0)];
-				WeaponsMagazinePrice = S_M6U[PlayerPrefs.GetInt(W_M_Upgrade[num],0)];
-				WeaponsReloadingPrice = S_M6U[PlayerPrefs.GetInt(W_R_Upgrade[num],0)];
-				WeaponsBulletsPrice = S_M6U[PlayerPrefs.GetInt(W_B_Upgrade[num],0)];
+				WeaponsDamagePrice = S_M6U[PlayerPrefs.GetInt(W_D_Upgrade[WeaponNo],0)];
+				WeaponsMagazinePrice = S_M6U[PlayerPrefs.GetInt(W_M_Upgrade[WeaponNo],0)];
+				WeaponsReloadingPrice = S_M6U[PlayerPrefs.GetInt(W_R_Upgrade[WeaponNo],0)];
+				WeaponsBulletsPrice = S_M6U[PlayerPrefs.GetInt(W_B_Upgrade[WeaponNo],0)];
 				break;
 		}
 	}
 
 	/// <summary>
 	/// The cached price must be current, which Assign_Upgrade_Prices ensures after every change of
-	/// num or level. At level 5 the price is 0, so the coin check passes. The inner level check
+	/// WeaponNo or level. At level 5 the price is 0, so the coin check passes. The inner level check
 	/// keeps the level at 5 or below so the price index stays within the six-entry table.
 	/// </summary>
 	public void Weapon_Damage_Upgrade()
 	{
 		if(PlayerPrefs.GetInt("TotalCoins",0)>=WeaponsDamagePrice)
 		{
-			if(PlayerPrefs.GetInt(W_D_Upgrade[num],0)<5)
+			if(PlayerPrefs.GetInt(W_D_Upgrade[WeaponNo],0)<5)
 			{
 				PlayerPrefs.SetInt("TotalCoins",PlayerPrefs.GetInt("TotalCoins",0)-WeaponsDamagePrice);
-				PlayerPrefs.SetInt(W_D_Upgrade[num],PlayerPrefs.GetInt(W_D_Upgrade[num],0)+1);
+				PlayerPrefs.SetInt(W_D_Upgrade[WeaponNo],PlayerPrefs.GetInt(W_D_Upgrade[WeaponNo],0)+1);
 			}
 			// Prices are reloaded after the level rises so the label shows the next tier, e.g.
 			// pistol damage going from 180 to 360 after the first upgrade.
@@ -675,10 +675,10 @@ public class shop : MonoBehaviour
 	{
 		if(PlayerPrefs.GetInt("TotalCoins",0)>=WeaponsMagazinePrice)
 		{
-			if(PlayerPrefs.GetInt(W_M_Upgrade[num],0)<5)
+			if(PlayerPrefs.GetInt(W_M_Upgrade[WeaponNo],0)<5)
 			{
 				PlayerPrefs.SetInt("TotalCoins",PlayerPrefs.GetInt("TotalCoins",0)-WeaponsMagazinePrice);
-				PlayerPrefs.SetInt(W_M_Upgrade[num],PlayerPrefs.GetInt(W_M_Upgrade[num],0)+1);
+				PlayerPrefs.SetInt(W_M_Upgrade[WeaponNo],PlayerPrefs.GetInt(W_M_Upgrade[WeaponNo],0)+1);
 			}
 			Assign_Upgrade_Prices();
 			Weapons_Upgrade_Status();
@@ -695,10 +695,10 @@ public class shop : MonoBehaviour
 	{
 		if(PlayerPrefs.GetInt("TotalCoins",0)>=WeaponsReloadingPrice)
 		{
-			if(PlayerPrefs.GetInt(W_R_Upgrade[num],0)<5)
+			if(PlayerPrefs.GetInt(W_R_Upgrade[WeaponNo],0)<5)
 			{
 				PlayerPrefs.SetInt("TotalCoins",PlayerPrefs.GetInt("TotalCoins",0)-WeaponsReloadingPrice);
-				PlayerPrefs.SetInt(W_R_Upgrade[num],PlayerPrefs.GetInt(W_R_Upgrade[num],0)+1);
+				PlayerPrefs.SetInt(W_R_Upgrade[WeaponNo],PlayerPrefs.GetInt(W_R_Upgrade[WeaponNo],0)+1);
 			}
 			Assign_Upgrade_Prices();
 			Weapons_Upgrade_Status();
@@ -715,10 +715,10 @@ public class shop : MonoBehaviour
 	{
 		if(PlayerPrefs.GetInt("TotalCoins",0)>=WeaponsBulletsPrice)
 		{
-			if(PlayerPrefs.GetInt(W_B_Upgrade[num],0)<5)
+			if(PlayerPrefs.GetInt(W_B_Upgrade[WeaponNo],0)<5)
 			{
 				PlayerPrefs.SetInt("TotalCoins",PlayerPrefs.GetInt("TotalCoins",0)-WeaponsBulletsPrice);
-				PlayerPrefs.SetInt(W_B_Upgrade[num],PlayerPrefs.GetInt(W_B_Upgrade[num],0)+1);
+				PlayerPrefs.SetInt(W_B_Upgrade[WeaponNo],PlayerPrefs.GetInt(W_B_Upgrade[WeaponNo],0)+1);
 			}
 			Assign_Upgrade_Prices();
 			Weapons_Upgrade_Status();
@@ -737,7 +737,7 @@ public class shop : MonoBehaviour
 	/// </summary>
 	public void Weapons_Upgrade_Status()
 	{
-		for(int i=0;i<=PlayerPrefs.GetInt(W_D_Upgrade[num],0);i++)
+		for(int i=0;i<=PlayerPrefs.GetInt(W_D_Upgrade[WeaponNo],0);i++)
 		{
 			if(i>=0)
 			{
@@ -745,7 +745,7 @@ public class shop : MonoBehaviour
 			}
 		}
 		
-		for(int i=0;i<=PlayerPrefs.GetInt(W_M_Upgrade[num],0);i++)
+		for(int i=0;i<=PlayerPrefs.GetInt(W_M_Upgrade[WeaponNo],0);i++)
 		{
 			if(i>=0)
 			{
@@ -753,7 +753,7 @@ public class shop : MonoBehaviour
 			}
 		}
 		
-		for(int i=0;i<=PlayerPrefs.GetInt(W_R_Upgrade[num],0);i++)
+		for(int i=0;i<=PlayerPrefs.GetInt(W_R_Upgrade[WeaponNo],0);i++)
 		{
 			if(i>=0)
 			{
@@ -761,7 +761,7 @@ public class shop : MonoBehaviour
 			}
 		}
 		
-		for(int i=0;i<=PlayerPrefs.GetInt(W_B_Upgrade[num],0);i++)
+		for(int i=0;i<=PlayerPrefs.GetInt(W_B_Upgrade[WeaponNo],0);i++)
 		{
 			if(i>=0)
 			{
